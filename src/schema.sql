@@ -1,0 +1,6 @@
+CREATE TABLE categories
+(
+    categoryid serial PRIMARY KEY,
+    categoryname varchar(15),
+    description text
+);
