@@ -1,25 +1,18 @@
-using System;
 using System.Data;
 
 namespace CategoriesBE
 {
     public class CategoriesDataTable : DataTable
     {
+        public readonly DataColumn categorynameColumn;
+        public readonly DataColumn descriptionColumn;
+
         public CategoriesDataTable()
             : base("categories")
         {
             this.Columns.Add("categoryid", typeof(int));
             this.categorynameColumn = this.Columns.Add("categoryname", typeof(string));
             this.descriptionColumn = this.Columns.Add("description", typeof(string));
-        }
-
-        public DataColumn categorynameColumn { get; private set; }
-
-        public DataColumn descriptionColumn { get; private set; }
-
-        protected override Type GetRowType()
-        {
-            return typeof(CategoriesRow);
         }
 
         protected override DataRow NewRowFromBuilder(DataRowBuilder builder)

@@ -52,10 +52,9 @@ namespace PsgBase
         public string PsgValueKey { get; set; }
     }
 
-    /// <summary>The form that every editor derives from; with a ViewGrid it also declares the browser's columns and filters.</summary>
     public class Base : Form
     {
-        protected Panel panelAntet = new Panel();
+        protected Panel panelAntet = new Panel { Dock = DockStyle.Fill };
         protected string alias_name;
         private ViewGrid browser;
         private IContext context;
@@ -64,11 +63,8 @@ namespace PsgBase
 
         public Base()
         {
-            Button save = new Button();
-            save.Dock = DockStyle.Bottom;
-            save.Text = "Save";
+            Button save = new Button { Dock = DockStyle.Bottom, Text = "Save" };
             save.Click += this.Save;
-            this.panelAntet.Dock = DockStyle.Fill;
             this.Controls.Add(this.panelAntet);
             this.Controls.Add(save);
         }
@@ -120,7 +116,6 @@ namespace PsgBase
             this.tables[name] = id;
         }
 
-        /// <summary>Reads the registered records, hands each to PsgData under its alias, then binds if asked.</summary>
         protected void GetTables(Base form, bool bind)
         {
             foreach (KeyValuePair<string, object> table in form.tables)
@@ -152,29 +147,22 @@ namespace PsgBase
 
         protected void ColumnsView(DataColumn column, string caption, int width, ContentAlignment alignment, string style)
         {
-            DataGridViewTextBoxColumn view = new DataGridViewTextBoxColumn();
-            view.DataPropertyName = column.ColumnName;
-            view.HeaderText = caption;
-            view.Width = width;
+            DataGridViewTextBoxColumn view = new DataGridViewTextBoxColumn { DataPropertyName = column.ColumnName, HeaderText = caption, Width = width };
             view.DefaultCellStyle.Alignment = (DataGridViewContentAlignment)alignment;
             this.browser.grid.Columns.Add(view);
         }
 
         protected void FiltersView(DataColumn column, string caption, string value, int mode, string mask, string style)
         {
-            Label label = new Label();
-            label.AutoSize = true;
-            label.Text = caption;
-            TextBox box = new TextBox();
-            box.Tag = column.ColumnName;
+            TextBox box = new TextBox { Tag = column.ColumnName };
             box.TextChanged += this.browser.Filter;
-            this.browser.filters.Controls.Add(label);
+            this.browser.filters.Controls.Add(new Label { AutoSize = true, Text = caption });
             this.browser.filters.Controls.Add(box);
         }
 
         protected string GetIntl(Intl intl)
         {
-            return English.Texts[(int)intl];
+            return intl.ToString();
         }
 
         private void Save(object sender, EventArgs e)
@@ -187,11 +175,10 @@ namespace PsgBase
         }
     }
 
-    /// <summary>Lists the table of an editor class; a double-click opens the editor on that row.</summary>
     public class ViewGrid : Form
     {
-        internal DataGridView grid = new DataGridView();
-        internal FlowLayoutPanel filters = new FlowLayoutPanel();
+        internal DataGridView grid = new DataGridView { AllowUserToAddRows = false, AutoGenerateColumns = false, Dock = DockStyle.Fill, ReadOnly = true };
+        internal FlowLayoutPanel filters = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Top };
         protected IContext context = new Context();
         private DataTable table = new DataTable();
         private Type editor;
@@ -199,13 +186,7 @@ namespace PsgBase
         public ViewGrid(Type editor)
         {
             this.editor = editor;
-            this.grid.AllowUserToAddRows = false;
-            this.grid.AutoGenerateColumns = false;
-            this.grid.Dock = DockStyle.Fill;
-            this.grid.ReadOnly = true;
             this.grid.CellDoubleClick += this.grid_CellDoubleClick;
-            this.filters.AutoSize = true;
-            this.filters.Dock = DockStyle.Top;
             this.ClientSize = new Size(480, 360);
             this.Controls.Add(this.grid);
             this.Controls.Add(this.filters);
@@ -240,7 +221,7 @@ namespace PsgBase
         private void Reload()
         {
             this.table.Clear();
-            new NpgsqlDataAdapter("SELECT * FROM " + this.context.PsgServerTableName + " ORDER BY " + this.context.PsgFieldKey, Base.Connect()).Fill(this.table);
+            new NpgsqlDataAdapter("SELECT * FROM " + this.context.PsgServerTableName, Base.Connect()).Fill(this.table);
         }
 
         private void grid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
@@ -252,7 +233,6 @@ namespace PsgBase
         }
     }
 
-    /// <summary>A ViewGrid for a lookup field: picking a row closes it with OK and hands on its Key and Display.</summary>
     public class LookupGrid : ViewGrid
     {
         public LookupGrid(Type editor)
@@ -269,6 +249,26 @@ namespace PsgBase
             this.Key = row[this.context.PsgFieldKey];
             this.Display = row[this.context.PsgFieldDisplay].ToString();
             this.DialogResult = DialogResult.OK;
+        }
+    }
+
+    public static class Program
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            foreach (Type type in typeof(Program).Assembly.GetTypes())
+            {
+                if (type.IsDefined(typeof(ViewGridAttribute), false))
+                {
+                    Context context = new Context();
+                    ((Base)Activator.CreateInstance(type)).PsgContext(context);
+                    if (context.PsgCommand == args[0])
+                    {
+                        Application.Run(new ViewGrid(type));
+                    }
+                }
+            }
         }
     }
 }

@@ -5,9 +5,4 @@ namespace PsgIntl
         Category,
         Description
     }
-
-    public static class English
-    {
-        public static readonly string[] Texts = { "Category", "Description" };
-    }
 }
